@@ -1,0 +1,34 @@
+using UnityEngine;
+using System.Collections;
+
+public class GameFlash : MonoBehaviour {
+	
+	public Sprite[] flashes;
+	
+	private Vector3[] position = new Vector3[]{new Vector3(0.699f,0.187f,0),new Vector3(0.94f,0.016f,0)};
+	
+	public void MuzzleFlash(int  weaponIndex){
+		
+		// Only weapon indices 2 and 3 have a flash: index 2 maps to slot 0, index 3 to slot 1;
+		// lower indices would go out of range.
+		transform.localPosition = position [weaponIndex - 2];
+		
+		Sprite sprite = flashes [weaponIndex - 2];
+		
+		GetComponent<SpriteRenderer>().sprite = sprite;
+		
+		StartCoroutine(HideObj(0.1f));
+		
+	}
+	
+	/// <summary>
+	/// Deactivates the flash object after the delay so each shot shows it briefly.
+	/// </summary>
+	IEnumerator HideObj(float seconds){
+		
+		yield return new WaitForSeconds(seconds);
+		
+		gameObject.SetActive(false);
+	}
+
+}
