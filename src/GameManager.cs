@@ -150,8 +150,6 @@ public class GameManager : MonoBehaviour {
 	// 游戏开始
 	public void GameStart(bool flag){
 		
-		InitData(flag);
-		
 		LoadBoss();
 		
 		Transform t = UIManager.GetInstance().HideUIList("UIScore");
@@ -160,6 +158,8 @@ public class GameManager : MonoBehaviour {
 			uiScore = t.GetComponent<UIScore>();
 			uiScore.HideOther(true);
 		}
+		
+		InitData(flag);
 
 		// Blocks Chartboost interstitials during play; GameEnd sets this back so one can show on
 		// the results screen.
