@@ -50,6 +50,8 @@ namespace UnityEngine {
 		static bool Gone(Object o) => (object)o == null || o.destroyed;
 		public static bool operator ==(Object a, Object b) => Gone(a) ? Gone(b) : (object)a == b;
 		public static bool operator !=(Object a, Object b) => !(a == b);
+		public override bool Equals(object other) => base.Equals(other);
+		public override int GetHashCode() => base.GetHashCode();
 
 		/// <summary>
 		/// Copies the hierarchy with its components, inner references pointing at the copy; the copy is
