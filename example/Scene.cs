@@ -171,11 +171,12 @@ public static class Scene {
 		case "key" when w.Length == 2 && Enum.TryParse(w[1], out KeyCode key):
 			Host.Press(key);
 			return true;
-		case "click" when w.Length == 2 && UI.FindChild(w[1])?.GetComponent<Button>() != null:
+		case "click" when w.Length == 2 && UI.FindChild(w[1])?.GetComponent<Button>() is Button button:
 			Host.Frame();
-			Transform t = UI.FindChild(w[1]);
-			Button button = t.GetComponent<Button>();
-			for(; t != null && t.gameObject.activeSelf; t = t.parent){ }
+			Transform t = button.transform;
+			while(t != null && t.gameObject.activeSelf){
+				t = t.parent;
+			}
 			if(t == null){
 				button.onClick.Invoke();
 			}
