@@ -74,7 +74,7 @@ namespace UnityEngine {
 			var go = new GameObject(from.name) { layer = from.layer, activeSelf = from.activeSelf };
 			map[from] = go;
 			map[from.transform] = go.transform;
-			if (parent != null) { go.transform.Detach(); go.transform.Attach(parent); }
+			go.transform.parent = parent;
 			go.transform.localPosition = from.transform.localPosition;
 			go.transform.localScale = from.transform.localScale;
 			go.transform.rotation = from.transform.rotation;
