@@ -13,7 +13,7 @@ public class GameManager : MonoBehaviour {
 
 	private int score;
 
-	private float time = GameData.TIME;
+	private float time = 0;
 
 	private UIScore uiScore;
 
@@ -290,7 +290,8 @@ public class GameManager : MonoBehaviour {
 		CheckApplovinADs ();
 		CheckChartBoostADs ();
 		
-		// Once time hits zero the countdown stops, so GameEnd fires only once per round.
+		// Time is zero until GameStart and again once it runs out, so the countdown runs only in a
+		// round and GameEnd fires once per round.
 		if(time <= 0){
 			return;
 		}

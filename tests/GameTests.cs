@@ -61,6 +61,7 @@ public class GameTests {
 	[Fact]
 	public void CountdownEndsInTheGameOverWithAnInterstitial(){
 		Launch();
+		Assert.StartsWith("screen: UIMenu | ", Play("wait 31"));
 		Assert.Contains("time 14 ", Play("click UIMenu/Play", "wait 15.5"));
 		Assert.DoesNotContain("Chartboost", log.ToString());
 		Assert.Equal("screen: UIGameOver | time 0 score 0 dia 20 | boss none", Play("wait 16"));
