@@ -39,7 +39,7 @@ public class UIScore : MonoBehaviour {
     private void OnEnable()
     {
         weaponBtn.gameObject.SetActive(true);
-        UpdateDiaNum(PlayerPrefs.GetInt("DIANUM"));
+        UpdateDiaNum(PlayerPrefs.GetInt(GameData.DIAKEY));
     }
 
     #region UI 初始化和事件
@@ -54,8 +54,7 @@ public class UIScore : MonoBehaviour {
         diaBuy.onClick.AddListener(()=> {
             UIManager.GetInstance().ShowUI("UIBuy");
         });
-        int diaNum = PlayerPrefs.GetInt("DIANUM");
-        UpdateDiaNum(diaNum);
+        UpdateDiaNum(PlayerPrefs.GetInt(GameData.DIAKEY));
 
     }
 

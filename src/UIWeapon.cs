@@ -58,13 +58,13 @@ public class UIWeapon : MonoBehaviour {
         if (index <= 0) {
             return true;
         }
-        int diaNum = PlayerPrefs.GetInt("DIANUM");
+        int diaNum = PlayerPrefs.GetInt(GameData.DIAKEY);
         if (diaNum < GameData.DIACOST[index-1]) {
             UIManager.GetInstance().ShowUI("UIBuy");
             return false;
         }
         diaNum -= GameData.DIACOST[index - 1];
-        PlayerPrefs.SetInt("DIANUM", diaNum);
+        PlayerPrefs.SetInt(GameData.DIAKEY, diaNum);
         GameManager.GetInstance().UpdateDia(diaNum);
         return true;
     }
