@@ -18,7 +18,7 @@ public class GameBomb : MonoBehaviour {
         bulletType = type;
         int speed = GameData.BOMBSPEED[type];
         rgb.velocity = new Vector2(x * speed, y* speed);
-        Destroy(gameObject,3);
+        Destroy(gameObject,GameData.BOMBDESTORY);
     }
 
     private void OnCollisionEnter2D(Collision2D coll)
@@ -27,17 +27,17 @@ public class GameBomb : MonoBehaviour {
             GameBoss boss = GameManager.GetInstance().GetGameBoss();
             if (boss != null) {
                 GameUtils.PlayResSound(audio, GameData.EXPLOSION);
-                // Damage and score use entry 3 whatever the projectile type.
-                boss.AddHurt(GameData.HURTS[3]);
-                GameManager.GetInstance().AddScore(GameData.SCORES[3]);
+                // Damage and score use the PAO entry whatever the projectile type.
+                boss.AddHurt(GameData.HURTS[GameData.PAO]);
+                GameManager.GetInstance().AddScore(GameData.SCORES[GameData.PAO]);
                 boss.CorChangePose();
                 Vector2 pos = coll.contacts[0].point;
-                // Type 1 explodes and type 0 calls CreatePa, while other types only deal damage.
-                if (bulletType == 1)
+                // BULLETB explodes and BULLETA calls CreatePa, while other types only deal damage.
+                if (bulletType == GameData.BULLETB)
                 {
                     Bomb(pos);
                 }
-                else if (bulletType == 0) {
+                else if (bulletType == GameData.BULLETA) {
                     GameUtils.CreatePa(new Vector3(pos.x,pos.y,0));
                 }
             }

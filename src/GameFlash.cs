@@ -9,13 +9,11 @@ public class GameFlash : MonoBehaviour {
 	
 	public void MuzzleFlash(int  weaponIndex){
 		
-		// Only weapon indices 2 and 3 have a flash: index 2 maps to slot 0, index 3 to slot 1;
-		// lower indices would go out of range.
-		transform.localPosition = position [weaponIndex - 2];
+		// Only GUN and PAO have a flash: GUN maps to slot 0, PAO to slot 1; lower indices would go
+		// out of range.
+		transform.localPosition = position [weaponIndex - GameData.GUN];
 		
-		Sprite sprite = flashes [weaponIndex - 2];
-		
-		GetComponent<SpriteRenderer>().sprite = sprite;
+		GetComponent<SpriteRenderer>().sprite = flashes [weaponIndex - GameData.GUN];
 		
 		StartCoroutine(HideObj(0.1f));
 		
