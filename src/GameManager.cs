@@ -37,7 +37,7 @@ public class GameManager : MonoBehaviour {
 	/// <summary>
 	/// 初始化游戏数据.
 	/// </summary>
-	private void GMDia(){
+	private void InitDia(){
 
 		// First run has no key, so it becomes 1; every later start overwrites it with -1.
 		if (PlayerPrefs.HasKey ("Once")) {
@@ -57,7 +57,7 @@ public class GameManager : MonoBehaviour {
 
 		InitADs ();
 		
-		GMDia();
+		InitDia();
 	
 		showApplovinAds = true;
 		
@@ -85,9 +85,7 @@ public class GameManager : MonoBehaviour {
 			return null;
 		}
 		
-		Transform s = scene.transform.FindChild("Scene");
-		
-		return s;
+		return scene.transform.FindChild("Scene");
 		
 	}
 	
@@ -203,9 +201,7 @@ public class GameManager : MonoBehaviour {
 	// 得到Boss对象
 	public GameObject GetBoss(){
 		
-		GameObject boss = GameObject.Find("Scene/Scene/Boss");
-		
-		return boss;
+		return GameObject.Find("Scene/Scene/Boss");
 	}
 	
 	private GameBoss GetGB(){
@@ -558,7 +554,7 @@ public class GameManager : MonoBehaviour {
 	public bool IsShowADs(){
 	
 	  // Ads are on only when the stored flag is exactly 1; any other value turns them off.
-	  return PlayerPrefs.GetInt (GameData.ADKEY) == 1 ? true:false;
+	  return PlayerPrefs.GetInt (GameData.ADKEY) == 1;
 	}
 	
 	public void InitADs(){
